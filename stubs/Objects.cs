@@ -77,7 +77,13 @@ namespace UnityEngine
 
 		public T AddComponent<T> () where T : Component, new()
 		{
-			var c = new T { gameObject = this };
+			return (T)AddComponent (typeof (T));
+		}
+
+		public Component AddComponent (Type componentType)
+		{
+			var c = (Component)Activator.CreateInstance (componentType);
+			c.gameObject = this;
 			components.Add (c);
 			Engine.sync (this);
 			return c;
