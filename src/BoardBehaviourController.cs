@@ -16,6 +16,7 @@ using UnityEngine;
     void OnEnable () {
 			CancelInvoke ();
 			transform.position = new Vector3 (Random.Range (xMin, xMax), Random.Range (yMin, yMax), Random.Range (zMin, zMax));
+			Invoke ("DeactivateObj", deactivatetime);
 		}
     public void shootBoard(float accuracy){
         // Reports to the pool on the root object before disabling, passing z as the shot distance.

@@ -35,7 +35,7 @@ public class BoardPoolController : MonoBehaviour {
         generateBoard();
     }
     public void boardExpired(){
-        // Expiry lowers the count but does not spawn a replacement.
+        // Expiry lowers the count; the game controller spawns the replacement.
         enabledBoardsCount--;
         gc.boardExpired();
     }

@@ -116,12 +116,13 @@ public class CasualGameController : MonoBehaviour {
             comboInRow =0;
         }
 		score += bonus;
+		ui.updateScoreInfo(score);
 		ui.showBonusOnshot(bonus);
         timeLastShot = Time.time;
         isFirstShot = false;
     }
     public void boardExpired(){
-        
+        boardPool.generateBoard();
     }
     public void startRound(){
         StartCoroutine(fadeOutMusic());
@@ -188,7 +189,7 @@ public class CasualGameController : MonoBehaviour {
 	public void returnToMainMenuOnClick(){
         buttonSound.Play();
         showMixedAd();
-		SceneManager.LoadScene ("MainMenu");
+		SceneManager.LoadScene ("MainMenuScene");
 	}
 	private float returnAccuracyPercentage(){
 		if (shotsFired > 0) {
@@ -220,7 +221,7 @@ public class CasualGameController : MonoBehaviour {
     public void ExitGameOnClick()
     {
         buttonSound.Play();
-        SceneManager.LoadScene("MainMenu");
+        SceneManager.LoadScene("MainMenuScene");
     }
     public void showMixedAd()
     {

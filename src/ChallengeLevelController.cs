@@ -17,6 +17,7 @@ public class ChallengeLevelController : MonoBehaviour {
         // Both flags are cleared first so only one axis is ever active.
         board.canMoveSideways = false;
         board.canMoveUpwards = false;
+        board.transform.position = new Vector3(board.transform.position.x, board.transform.position.y, Random.Range(zMin, zMax));
         if(Random.Range(0,2)==0){
             board.canMoveSideways = true;
         }

@@ -34,8 +34,8 @@ public class LevelBtnController : MonoBehaviour {
             }
             else if (val == 2)
             {
+                stars[0].GetComponent<Image>().enabled = true;
                 stars[1].GetComponent<Image>().enabled = true;
-                stars[2].GetComponent<Image>().enabled = true;
             }
             else if (val == 1)
             {
