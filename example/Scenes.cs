@@ -339,9 +339,7 @@ public static class Scenes
 		foreach (var panel in new[] { ui.startMenu, ui.buttonsParents }) {
 			button (panel.transform, "Leaderboard", gc, "leaderboardBtnOnClick");
 		}
-		foreach (var panel in new[] { ui.pauseMenuParent, ui.buttonsParents }) {
-			button (panel.transform, "Restart", gc, "restartOnClick");
-		}
+		button (ui.buttonsParents.transform, "Restart", gc, "restartOnClick");
 		button (ui.buttonsParents.transform, "Main menu", gc, "returnToMainMenuOnClick");
 
 		gc.boardPool = new GameObject ("Board pool").AddComponent<BoardPoolController> ();

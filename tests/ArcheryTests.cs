@@ -79,9 +79,14 @@ public class ArcheryTests : GameTest
 		var gc = Archery (1);
 		Click ("startLevelOnClick");
 		Wait (1);
-		Shoot ();
-		Assert.Equal (("10", "10/37", "1/5"), (gc.ui.hitScore.text, gc.ui.scoreText.text, gc.ui.arrowsText.text));
+		Engine.Frame (Scenes.frame, press: true);
+		Wait (1);
+		Engine.Frame (Scenes.frame, release: true);
+		WaitFor (() => gc.ui.hitTextParent.activeSelf);
+		Assert.Equal ("10", gc.ui.hitScore.text);
 		Assert.True (gc.ui.hitTextParent.transform.GetChild (1).gameObject.activeSelf);
+		Wait (6);
+		Assert.Equal (("10/37", "1/5"), (gc.ui.scoreText.text, gc.ui.arrowsText.text));
 		Assert.Equal (10f / 37, gc.ui.missionBar.fillAmount, 3);
 		Assert.True (gc.perfectSound.isPlaying);
 	}
@@ -171,12 +176,15 @@ public class ArcheryTests : GameTest
 		Assert.Equal ("00:58", gc.ui.timerText.text);
 		Assert.InRange (gc.currentWindIntensity, level.minWind, level.maxWind);
 		Assert.True (gc.ui.WindParent.activeSelf);
+		float depth = level.board.transform.position.z;
 		Shoot ();
 		Assert.NotEqual ("", gc.ui.totalScoreChallengeHUD.text);
+		Assert.NotEqual (depth, level.board.transform.position.z);
 		Assert.True (level.board.canMove && level.board.canMoveSideways != level.board.canMoveUpwards);
 		Assert.InRange (level.board.transform.position.z, level.zMin, level.zMax);
-		WaitFor (() => gc.ui.timerText.text == "00:12");
-		WaitFor (() => gc.ui.timerText.text == "00:07");
+		foreach (var time in new[] { "00:12", "00:10", "00:07" }) {
+			WaitFor (() => gc.ui.timerText.text == time);
+		}
 		WaitFor (() => gc.ui.timeupBtnsParent.activeSelf);
 		Assert.Equal (999, PlayerPrefs.GetInt ("TopScoreChallengeMode2", 0));
 		Assert.Contains ("services: submitted 999 to LEADERBOARD_ID_2", Output);
