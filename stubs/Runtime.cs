@@ -97,7 +97,8 @@ namespace UnityEngine
 			foreach (var s in Engine.all<SphereCollider> ()) {
 				Vector3 c = s.transform.position - origin;
 				float along = Vector3.Dot (c, d);
-				float inside = s.radius * s.radius - (c - d * along).magnitude * (c - d * along).magnitude;
+				Vector3 off = c - d * along;
+				float inside = s.radius * s.radius - Vector3.Dot (off, off);
 				float distance = along - (float)Math.Sqrt (Math.Max (inside, 0));
 				if (inside >= 0 && distance >= 0 && (hitInfo.transform == null || distance < hitInfo.distance)) {
 					hitInfo = new RaycastHit { point = origin + d * distance, transform = s.transform, distance = distance };
