@@ -149,7 +149,7 @@ public static class Scenes
 				f.SetValue (b, ui (f.Name, b.transform).AddComponent (f.FieldType));
 			}
 		}
-		Transform field (string name) => (b.GetType ().GetField (name).GetValue (b) as GameObject)?.transform ?? ((Component)b.GetType ().GetField (name).GetValue (b)).transform;
+		Transform field (string name) => b.GetType ().GetField (name).GetValue (b) is GameObject go ? go.transform : ((Component)b.GetType ().GetField (name).GetValue (b)).transform;
 		foreach (var group in layout.Split (new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)) {
 			string[] parts = group.Split (':');
 			foreach (var name in parts[1].Split (new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)) {

@@ -18,7 +18,7 @@ namespace UnityEngine
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine> ();
 		internal static readonly List<(MonoBehaviour owner, string method, double due, int frame)> invokes = new List<(MonoBehaviour, string, double, int)> ();
 		static readonly List<(string name, Action build)> scenes = new List<(string, Action)> ();
-		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo> ();
+		static readonly Dictionary<(Type, string), (MethodInfo method, bool takesValue)> methods = new Dictionary<(Type, string), (MethodInfo, bool)> ();
 		internal static int frameCount, sceneIndex = -1, pending = -1;
 		internal static double now;
 		internal static bool building, press, release, overUI;
@@ -153,9 +153,9 @@ namespace UnityEngine
 					return;
 				}
 				found.AddRange (go.components.OfType<T> ());
-				go.transform.children.ToList ().ForEach (t => walk (t.gameObject));
+				go.transform.children.ForEach (t => walk (t.gameObject));
 			}
-			roots.ToList ().ForEach (walk);
+			roots.ForEach (walk);
 			return found;
 		}
 
@@ -194,17 +194,18 @@ namespace UnityEngine
 		internal static void send (MonoBehaviour target, string method, object value)
 		{
 			var key = (target.GetType (), method);
-			if (!methods.TryGetValue (key, out MethodInfo m)) {
+			if (!methods.TryGetValue (key, out var found)) {
+				MethodInfo m = null;
 				for (Type t = key.Item1; m == null && t != typeof (MonoBehaviour); t = t.BaseType) {
 					m = t.GetMethods (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).FirstOrDefault (x => x.Name == method);
 				}
-				methods[key] = m;
+				methods[key] = found = (m, m?.GetParameters ().Length > 0);
 			}
-			if (m == null) {
+			if (found.method == null) {
 				return;
 			}
 			try {
-				m.Invoke (target, m.GetParameters ().Length == 0 ? null : new[] { value });
+				found.method.Invoke (target, found.takesValue ? new[] { value } : null);
 			} catch (TargetInvocationException e) {
 				report (e.InnerException);
 			}

@@ -22,9 +22,10 @@ namespace UnityEngine
 			foreach (var c in map.Values.OfType<Component> ().Where (c => !(c is Transform))) {
 				for (Type t = c.GetType (); t != typeof (Component); t = t.BaseType) {
 					foreach (var f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-						if (f.GetValue (c) is Object o && map.ContainsKey (o)) {
+						object value = f.GetValue (c);
+						if (value is Object o && map.ContainsKey (o)) {
 							f.SetValue (c, map[o]);
-						} else if (f.GetValue (c) is Object[] a) {
+						} else if (value is Object[] a) {
 							var b = (Object[])a.Clone ();
 							for (int i = 0; i < b.Length; i++) {
 								b[i] = b[i] != null && map.ContainsKey (b[i]) ? map[b[i]] : b[i];
