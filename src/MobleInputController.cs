@@ -124,6 +124,7 @@ public class MobleInputController : MonoBehaviour
             else
             {
                 canDraw = true;
+                input.fireHold = false;
             }
         }
 

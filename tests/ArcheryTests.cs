@@ -58,6 +58,7 @@ public class ArcheryTests : GameTest
 		Wait (0.5f);
 		Assert.False (arrow.gameObject.activeSelf);
 		Assert.True (gc.input.canDraw);
+		Assert.False (gc.input.input.fireHold);
 		Engine.Frame (Scenes.frame, press: true);
 		Wait (1);
 		Engine.Frame (Scenes.frame, release: true);
