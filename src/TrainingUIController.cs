@@ -182,10 +182,10 @@ public class TrainingUIController : MonoBehaviour {
 
 	public IEnumerator showlevelClear(int starsEarned){
 		IntegrationManager.Instance.UpdateAnalytics ("Cleared Level " + Globals.currentLevelNumber);
-		// Saves the cleared level number and its star count per level before the delay, so leaving
-		// the scene early still keeps the progress.
-		PlayerPrefs.SetInt ("LevelsCleared", Globals.currentLevelNumber);
-		PlayerPrefs.SetInt ("StarsLevel" + Globals.currentLevelNumber, starsEarned);
+		// Saves the furthest level cleared and the best star count per level before the delay, so
+		// leaving the scene early still keeps the progress and a replay never lowers it.
+		PlayerPrefs.SetInt ("LevelsCleared", Mathf.Max (PlayerPrefs.GetInt ("LevelsCleared", 0), Globals.currentLevelNumber));
+		PlayerPrefs.SetInt ("StarsLevel" + Globals.currentLevelNumber, Mathf.Max (PlayerPrefs.GetInt ("StarsLevel" + Globals.currentLevelNumber, 0), starsEarned));
 		yield return new WaitForSeconds (1.5f);
 		levelClearParent.GetComponent<LevelClearAnimationController> ().starsEarned = starsEarned;
 		levelClearParent.SetActive (true);

@@ -166,6 +166,8 @@ namespace UnityEngine
 		public static float Clamp (float value, float min, float max) => Math.Min (Math.Max (value, min), max);
 
 		public static int Clamp (int value, int min, int max) => Math.Min (Math.Max (value, min), max);
+
+		public static int Max (int a, int b) => Math.Max (a, b);
 	}
 
 	public static class Random

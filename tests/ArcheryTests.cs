@@ -143,6 +143,12 @@ public class ArcheryTests : GameTest
 			Assert.Equal (stars, PlayerPrefs.GetInt ("StarsLevel1", 0));
 			Assert.Equal (stars > 0 ? 1 : 0, PlayerPrefs.GetInt ("LevelsCleared", 0));
 		}
+		PlayerPrefs.SetInt ("LevelsCleared", 5);
+		var replay = Archery (1);
+		Click ("startLevelOnClick");
+		new[] { 0f, 0f, 0f, 0.7f, 2f }.ToList ().ForEach (replay.boardHit);
+		Wait (2);
+		Assert.Equal ((5, 3), (PlayerPrefs.GetInt ("LevelsCleared", 0), PlayerPrefs.GetInt ("StarsLevel1", 0)));
 	}
 
 	[Fact]
