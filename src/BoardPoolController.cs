@@ -20,11 +20,13 @@ public class BoardPoolController : MonoBehaviour {
 			return;		
 		}
 		// Picks a random slot and enables its first child; a slot whose board is already active
-		// still bumps the count.
+		// adds no board, so it does not count.
 		Transform obj = transform.GetChild (Random.Range (0, transform.childCount)).GetChild (0);
+		if (!obj.gameObject.activeSelf) {
+			enabledBoardsCount++;
+		}
 		obj.gameObject.SetActive (true); 
 		obj.SetAsLastSibling ();
-		enabledBoardsCount++;
 		// Repeats on the next frame until the limit is reached, filling the field one board per
 		// call.
 		Invoke ("generateBoard",0f);

@@ -48,6 +48,10 @@ public class CasualTests : GameTest
 		var placed = boards ().Select (b => b.transform.position).ToList ();
 		Wait (5);
 		Assert.Equal (3, boards ().Length);
+		for (int i = 0; i < 30; i++) {
+			Wait (1);
+			Assert.Equal (Find<BoardPoolController> ().enabledBoardsCount, boards ().Length);
+		}
 		Assert.Empty (boards ().Select (b => b.transform.position).Intersect (placed));
 	}
 
