@@ -22,13 +22,18 @@ public class LeaderBoardManager : MonoBehaviour
 	public bool hasServices;
 
 	/// <summary>
-	/// Handlers are subscribed only when hasServices is set; nothing here unsubscribes them.
+	/// Handlers are subscribed only when hasServices is set, and unsubscribed on disable.
 	/// </summary>
 	void OnEnable() {
 		if (hasServices) {
 			UM_GameServiceManager.OnPlayerConnected += OnPlayerConnected;
 			UM_GameServiceManager.OnPlayerDisconnected += OnPlayerDisconnected;
 		}
+	}
+
+	void OnDisable() {
+		UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
+		UM_GameServiceManager.OnPlayerDisconnected -= OnPlayerDisconnected;
 	}
 
 	private void OnPlayerConnected() {
@@ -152,20 +157,20 @@ public class LeaderBoardManager : MonoBehaviour
 	// Update is called once per frame
 	void Update () {
 
-		// Runs every frame while services are on; Update overwrites whatever name the connect
-		// handler wrote with a status word.
+		// Runs every frame while services are on; the player's name, once there is a player, or
+		// else a status word.
 		if (hasServices) {
 			if (Singleton<UM_GameServiceManager>.Instance.ConnectionSate == UM_ConnectionState.CONNECTED) {
 				// A new sprite is built every frame once the photo exists.
-				if (Singleton<UM_GameServiceManager>.Instance.Player.SmallPhoto != null) {
+				if (Singleton<UM_GameServiceManager>.Instance.Player != null && Singleton<UM_GameServiceManager>.Instance.Player.SmallPhoto != null) {
 					Texture2D playerTex = Singleton<UM_GameServiceManager>.Instance.Player.SmallPhoto;
 
 					PlayerIcon.overrideSprite = Sprite.Create (playerTex, new Rect (0, 0, playerTex.width, playerTex.height), new Vector2 (0.5f, 0.5f), 100);
-				} else if (!isAvatarLoaded) {
+				} else if (Singleton<UM_GameServiceManager>.Instance.Player != null && !isAvatarLoaded) {
 					isAvatarLoaded = true;
 					Singleton<UM_GameServiceManager>.Instance.Player.LoadSmallPhoto ();
 				}
-			PlayerName.text = "Connected";
+			PlayerName.text = Singleton<UM_GameServiceManager>.Instance.Player != null ? Singleton<UM_GameServiceManager>.Instance.Player.Name : "Connected";
 		}
 		else
 			{

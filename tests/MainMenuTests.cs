@@ -141,6 +141,9 @@ public class MainMenuTests : GameTest
 	{
 		Open ("MainMenuScene");
 		Wait (2);
+		var replaced = Find<LeaderBoardManager> ();
+		Open ("MainMenuScene");
+		Wait (2);
 		Click ("leaderboardBtnOnClick");
 		Assert.Contains ("services: leaderboards: no scores", Output);
 		var services = Find<LeaderBoardManager> ();
@@ -148,7 +151,7 @@ public class MainMenuTests : GameTest
 		Click ("ShowAchievementUI");
 		Wait (0.1f);
 		Assert.Contains ("services: connected as", Output);
-		Assert.Equal ("Connected", services.PlayerName.text);
+		Assert.Equal (("Local Player", "Disconnected"), (services.PlayerName.text, replaced.PlayerName.text));
 		Assert.NotNull (services.PlayerIcon.overrideSprite);
 		Click ("ProfileAction");
 		Assert.Contains ("services: leaderboard leaderboard_high_score: 100", Output);
