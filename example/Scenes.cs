@@ -288,6 +288,7 @@ public static class Scenes
 
 		var player = new GameObject ("Player camera");
 		player.transform.position = new Vector3 (0, 1.5f, 0);
+		player.tag = "MainCamera";
 		gc.input = player.AddComponent<MobleInputController> ();
 		(gc.input.fpsCam, gc.input.gc, gc.input.playerCam) = (player.transform, gc, player.AddComponent<Camera> ());
 		gc.input.input = player.AddComponent<InputControl> ();

@@ -12,13 +12,13 @@ public class LookAtCameraBehaviour : MonoBehaviour {
 
 	private void Update () {
 
-		// Camera.current can be null outside rendering, and then this frame is skipped.
-		if (Camera.current == null)
+		// Camera.main is null while no enabled camera is tagged MainCamera, and then this frame is skipped.
+		if (Camera.main == null)
 			return;
 		
 		// Uses the object's own height so it turns only around the vertical axis and never tilts
 		// up or down.
-		transform.LookAt(new Vector3(Camera.current.transform.position.x, transform.position.y, Camera.current.transform.position.z));
+		transform.LookAt(new Vector3(Camera.main.transform.position.x, transform.position.y, Camera.main.transform.position.z));
 		
 	}
 }

@@ -44,6 +44,7 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> components = new List<Component> ();
 		bool active = true;
+		public string tag = "Untagged";
 
 		/// <summary>A new object is a root of the open scene; RectTransform among the types makes it a UI object.</summary>
 		public GameObject (string name = "GameObject", params Type[] types)

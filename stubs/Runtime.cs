@@ -137,8 +137,8 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		/// <summary>An active, enabled camera of the open scene.</summary>
-		public static Camera current => Engine.all<Camera> ().FirstOrDefault (c => c.enabled);
+		/// <summary>The first active, enabled camera of the open scene tagged MainCamera.</summary>
+		public static Camera main => Engine.all<Camera> ().FirstOrDefault (c => c.enabled && c.gameObject.tag == "MainCamera");
 	}
 
 	public class Material
