@@ -18,6 +18,8 @@ public class LevelClearAnimationController : MonoBehaviour {
         nextButton.SetActive(false);
         heading.SetActive(false);
         starsParent.SetActive(false);
+        for (int i = 0; i < starsParent.transform.childCount; i++)
+            starsParent.transform.GetChild(i).gameObject.SetActive(false);
         StartCoroutine(playAnimations());
     }
 
