@@ -161,16 +161,17 @@ public class LeaderBoardManager : MonoBehaviour
 		// else a status word.
 		if (hasServices) {
 			if (Singleton<UM_GameServiceManager>.Instance.ConnectionSate == UM_ConnectionState.CONNECTED) {
+				UM_PlayerTemplate player = Singleton<UM_GameServiceManager>.Instance.Player;
 				// A new sprite is built every frame once the photo exists.
-				if (Singleton<UM_GameServiceManager>.Instance.Player != null && Singleton<UM_GameServiceManager>.Instance.Player.SmallPhoto != null) {
+				if (player != null && player.SmallPhoto != null) {
 					Texture2D playerTex = Singleton<UM_GameServiceManager>.Instance.Player.SmallPhoto;
 
 					PlayerIcon.overrideSprite = Sprite.Create (playerTex, new Rect (0, 0, playerTex.width, playerTex.height), new Vector2 (0.5f, 0.5f), 100);
-				} else if (Singleton<UM_GameServiceManager>.Instance.Player != null && !isAvatarLoaded) {
+				} else if (player != null && !isAvatarLoaded) {
 					isAvatarLoaded = true;
 					Singleton<UM_GameServiceManager>.Instance.Player.LoadSmallPhoto ();
 				}
-			PlayerName.text = Singleton<UM_GameServiceManager>.Instance.Player != null ? Singleton<UM_GameServiceManager>.Instance.Player.Name : "Connected";
+			PlayerName.text = player != null ? player.Name : "Connected";
 		}
 		else
 			{
